@@ -333,7 +333,6 @@ namespace DskMain
 				ListViewItem item = m_lvNavi.AddItem(name, 
 					String.Format(sImagePath, strPath1), subType);
 				item.Group = newGroup;
-				newGroup.Items.Add(item);
 				i++;
 			}
 		}

@@ -25,7 +25,7 @@ namespace DskMain
     /// Format string relative to the application path; {0} takes an image name, e.g. "mainmenu"
     /// gives "&lt;app path&gt;skin\mainmenu.png".
     /// </summary>
-    readonly public static string g_strImgPath = @"skin\{0}.png";
+    readonly public static string g_strImgPath = "skin" + System.IO.Path.DirectorySeparatorChar + "{0}.png";
     private DSK_CON.DskTabCon m_tabControl;
     protected IDskSubWnd m_subWndCon;
     private ToolStripButton m_btnNew;

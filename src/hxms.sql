@@ -1,0 +1,17 @@
+CREATE TABLE sysinfo(name TEXT PRIMARY KEY, value TEXT);
+CREATE TABLE department(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE menulb(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE area(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE note(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE delreason(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE maketype(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE printer(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE paymode(id INTEGER PRIMARY KEY, name TEXT);
+CREATE TABLE dish(id INTEGER PRIMARY KEY, name TEXT, menulbid INTEGER, price REAL, unit TEXT);
+CREATE TABLE kefang(id INTEGER PRIMARY KEY, name TEXT, areaid INTEGER);
+CREATE TABLE card(id INTEGER PRIMARY KEY, cardno TEXT, name TEXT, discount REAL);
+CREATE TABLE worker(id INTEGER PRIMARY KEY, code INTEGER UNIQUE, name TEXT, password TEXT, power INTEGER, departmentid INTEGER);
+CREATE TABLE canduan(id INTEGER PRIMARY KEY, name TEXT, starttime TEXT, endtime TEXT);
+CREATE TABLE bill(id INTEGER PRIMARY KEY, kefangid INTEGER, workerid INTEGER, paymodeid INTEGER, guests INTEGER, opentime TEXT, paytime TEXT, total REAL);
+CREATE TABLE billitem(id INTEGER PRIMARY KEY, billid INTEGER, dishid INTEGER, qty INTEGER, price REAL);
+INSERT INTO worker(code, name, password, power, departmentid) VALUES(1, '管理员', '1234', 72, NULL);
