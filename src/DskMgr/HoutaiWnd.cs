@@ -50,8 +50,9 @@ namespace DskMgr
       m_grid.AllowUserToAddRows = false;
       m_grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
       m_grid.CellDoubleClick += new DataGridViewCellEventHandler(grid_CellDoubleClick);
+      // The graph stays visible (under Mono a ZedGraphControl made hidden never paints); docked
+      // before the grid, it gets the room only while the grid is hidden.
       m_graph.Dock = DockStyle.Fill;
-      m_graph.Visible = false;
       m_cbStatus.DropDownStyle = ComboBoxStyle.DropDownList;
       m_cbStatus.Items.AddRange(new object[] { "未结单据", "已结单据" });
       m_cbStatus.SelectedIndex = 1;
@@ -253,7 +254,6 @@ namespace DskMgr
     private void ShowView()
     {
       m_grid.Visible = m_nView == 0;
-      m_graph.Visible = m_nView != 0;
       GraphPane pane = m_graph.GraphPane;
       pane.CurveList.Clear();
       pane.Title.Text = MainConStr.strTitles[(int)m_type];
@@ -279,6 +279,8 @@ namespace DskMgr
       {
         pane.AddBar(strName, null, dValues, Color.SteelBlue);
       }
+      pane.XAxis.Title.Text = nCount > 0 ? m_table.Columns[0].ColumnName : "";
+      pane.YAxis.Title.Text = strName;
       pane.XAxis.Type = AxisType.Text;
       pane.XAxis.Scale.TextLabels = strLabels;
       pane.XAxis.IsVisible = pane.YAxis.IsVisible = m_nView != 2;
@@ -355,9 +357,10 @@ namespace DskMgr
         AddPrintText(DDsql.GetSysInfo("TicketFooter"));
         doc = new PrintDocument();
         doc.PrintPage += new PrintPageEventHandler(doc_PrintPage);
-        doc.DefaultPageSettings.PaperSize = new PaperSize("58mm", 228, 40 + 14 * m_printLines.Count);
+        doc.DefaultPageSettings.PaperSize = new PaperSize("58mm", 228, 40 + 20 * m_printLines.Count);
         doc.DefaultPageSettings.Margins = new Margins(8, 8, 10, 10);
       }
+      doc.DocumentName = MainConStr.strTitles[(int)m_type];
       m_bTicket = bTicket;
       m_nPrintLine = 0;
       try
@@ -384,8 +387,12 @@ namespace DskMgr
     private void doc_PrintPage(object sender, PrintPageEventArgs e)
     {
       Font font = new Font(this.Font.FontFamily, m_bTicket ? 6 : 10);
-      float fLine = font.GetHeight(e.Graphics) + 2;
-      RectangleF rt = e.MarginBounds;
+      // Drawn in points (under Mono text does not follow the default unit when printing); the
+      // margins come in hundredths of an inch.
+      e.Graphics.PageUnit = GraphicsUnit.Point;
+      Rectangle rtMargin = e.MarginBounds;
+      RectangleF rt = new RectangleF(rtMargin.X * 0.72f, rtMargin.Y * 0.72f, rtMargin.Width * 0.72f, rtMargin.Height * 0.72f);
+      float fLine = e.Graphics.MeasureString(MainConStr.strTitles[(int)m_type], font).Height + 2;
       float y = rt.Top;
       while (m_nPrintLine < m_printLines.Count && y + fLine <= rt.Bottom)
       {
