@@ -394,13 +394,14 @@ namespace DskMgr
       RectangleF rt = new RectangleF(rtMargin.X * 0.72f, rtMargin.Y * 0.72f, rtMargin.Width * 0.72f, rtMargin.Height * 0.72f);
       float fLine = e.Graphics.MeasureString(MainConStr.strTitles[(int)m_type], font).Height + 2;
       float y = rt.Top;
+      StringFormat sf = new StringFormat(StringFormatFlags.NoWrap);
       while (m_nPrintLine < m_printLines.Count && y + fLine <= rt.Bottom)
       {
         string[] strCells = m_printLines[m_nPrintLine++];
         float fWidth = rt.Width / strCells.Length;
         for (int i = 0; i < strCells.Length; i++)
         {
-          e.Graphics.DrawString(strCells[i], font, Brushes.Black, new RectangleF(rt.Left + i * fWidth, y, fWidth, fLine));
+          e.Graphics.DrawString(strCells[i], font, Brushes.Black, new RectangleF(rt.Left + i * fWidth, y, fWidth, fLine), sf);
         }
         y += fLine;
       }
