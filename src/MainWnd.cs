@@ -23,7 +23,7 @@ namespace DskMain
   {
     /// <summary>
     /// Format string relative to the application path; {0} takes an image name, e.g. "mainmenu"
-    /// gives "&lt;app path&gt;skin\mainmenu.png".
+    /// gives "&lt;app path&gt;skin/mainmenu.png" (with the platform separator).
     /// </summary>
     readonly public static string g_strImgPath = "skin" + System.IO.Path.DirectorySeparatorChar + "{0}.png";
     private DSK_CON.DskTabCon m_tabControl;
