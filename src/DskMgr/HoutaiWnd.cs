@@ -50,8 +50,8 @@ namespace DskMgr
       m_grid.AllowUserToAddRows = false;
       m_grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
       m_grid.CellDoubleClick += new DataGridViewCellEventHandler(grid_CellDoubleClick);
-      // The graph stays visible (under Mono a ZedGraphControl made hidden never paints); docked
-      // before the grid, it gets the room only while the grid is hidden.
+      // The graph stays visible (under Mono a ZedGraphControl made hidden never paints); added
+      // after the grid, it gets the room only while the grid is hidden.
       m_graph.Dock = DockStyle.Fill;
       m_cbStatus.DropDownStyle = ComboBoxStyle.DropDownList;
       m_cbStatus.Items.AddRange(new object[] { "未结单据", "已结单据" });
