@@ -167,10 +167,10 @@ namespace DskMain
 			// The favourites panel keeps its width when the window is resized.
 			m_splitMain.FixedPanel = FixedPanel.Panel1;
 			m_lvNavi.Focus();
+			Stream stream = null;
 			try
 			{
 				IFormatter formatter;
-				Stream stream;
 				formatter = new BinaryFormatter();
 				// File layout, as written by SaveStatus: the item count as a string, then for each
 				// item its type name followed by the item itself.
@@ -189,7 +189,6 @@ namespace DskMain
 						this.m_listLeft.Items.Add(item);
 					}
 				}
-				stream.Close();			
 			}
 			catch(FileNotFoundException ex)
 			{
@@ -201,16 +200,22 @@ namespace DskMain
 				MessageBox.Show("加载配置错误:");
 				Error.DoError_Show(ex);
 			}
+			finally
+			{
+				// Closed also when a corrupt file makes loading throw.
+				if(stream != null)
+					stream.Close();
+			}
 			
 
 		}
 
 		public override void SaveStatus()
 		{
+			Stream stream = null;
 			try
 			{
 				IFormatter formatter;
-				Stream stream;
 				formatter = new BinaryFormatter();
 				// FileMode.Create replaces the previous file, so a successful save holds exactly
 				// the current list.
@@ -226,12 +231,17 @@ namespace DskMain
 					formatter.Serialize(stream, item.GetType().ToString());
 					formatter.Serialize(stream, item);
 				}
-				stream.Close();		
 			}
 			catch(System.Exception ex)
 			{
 				// The exception message becomes the caption of the box.
 				MessageBox.Show(Titles.SaveCfgFailed, ex.Message);
+			}
+			finally
+			{
+				// Closed also when a failed save throws, so the file is not left locked.
+				if(stream != null)
+					stream.Close();
 			}			
 		}
 

@@ -70,12 +70,14 @@ namespace DskMain
 			{
 				Font font = new Font(e.Font.FontFamily, 
 					(float)(e.Font.Size*1.2), FontStyle.Bold|FontStyle.Underline);
-				gs.DrawString(strTitle, font, new SolidBrush(Color.Black), rt, sf);
+				gs.DrawString(strTitle, font, Brushes.Black, rt, sf);
+				font.Dispose();
 			}
             else
             {
-				gs.DrawString(strTitle, e.Font, new SolidBrush(Color.Black), rt, sf);
+				gs.DrawString(strTitle, e.Font, Brushes.Black, rt, sf);
             }
+			sf.Dispose();
 			return true;
 		}
 

@@ -43,6 +43,7 @@ namespace DSK_CON
       StringFormat sf = new StringFormat();
       sf.LineAlignment = StringAlignment.Center;
       gs.DrawString(page.Text, this.Font, Brushes.Black, new RectangleF(x, rt.Y, rt.Right - g_nMark - 4 - x, rt.Height), sf);
+      sf.Dispose();
       Rectangle rc = GetCloseRect(e.Index);
       using (Pen pen = new Pen(Color.DimGray, 2))
       {
