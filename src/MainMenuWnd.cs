@@ -254,23 +254,23 @@ namespace DskMain
 
 			int i = 0;
 
-			String strPath1 = null;
+			String strImgName = null;
 
 			MainSubWndType subType;
 			ListViewGroup newGroup = new ListViewGroup(Titles.SuperGroup);
 			this.m_lvNavi.Groups.Add(newGroup);
 
 			// Only these three setting entries appear in this group.
-			int[] nTmp = {(int)SettingType.GongSi,(int)SettingType.DayGeGu,BaseTypeComm.g_nInitData};
+			int[] nSuperTypes = {(int)SettingType.GongSi,(int)SettingType.DayGeGu,BaseTypeComm.g_nInitData};
 	
-			foreach (int j in nTmp)
+			foreach (int j in nSuperTypes)
 			{
-				strPath1 = BaseTypeComm.g_strNames_en[j];
+				strImgName = BaseTypeComm.g_strNames_en[j];
 				subType = new MainSubWndType();
 				subType.type1 = WndType1.Setting;
 				subType.type2 = j;
 				ListViewItem item = m_lvNavi.AddItem(BaseTypeComm.g_strNames[j], 
-					String.Format(sImagePath, strPath1), subType);
+					String.Format(sImagePath, strImgName), subType);
 				item.Group = newGroup;
 			}
 		}
@@ -284,7 +284,7 @@ namespace DskMain
 
 			int i = 0;
 
-			String strPath1 = null;
+			String strImgName = null;
 
 			MainSubWndType subType;
 			ListViewGroup newGroup = new ListViewGroup(Titles.Houtai);
@@ -294,12 +294,12 @@ namespace DskMain
 			i = 1;
 			while ( i < nCount)
 			{
-				strPath1 = HXMS_Control.MainConStr.strImages[i];
+				strImgName = HXMS_Control.MainConStr.strImages[i];
 				subType = new MainSubWndType();
 				subType.type1 = WndType1.Houtai;
 				subType.type2 = i;
 				ListViewItem item = m_lvNavi.AddItem(HXMS_Control.MainConStr.strTitles[i], 
-					String.Format(sImagePath, strPath1), subType);
+					String.Format(sImagePath, strImgName), subType);
 				item.Group = newGroup;
 				i++;
 			}
@@ -325,7 +325,7 @@ namespace DskMain
 				subType = new MainSubWndType();
 				subType.type1 = WndType1.Setting;
 				subType.type2 = i;
-				strPath1 = BaseTypeComm.g_strNames_en[i];
+				strImgName = BaseTypeComm.g_strNames_en[i];
 				string name;
 				// These two settings take their titles from the matching back-office entries.
 				if(i == (int)SettingType.ViewStock)
@@ -341,7 +341,7 @@ namespace DskMain
 					name = BaseTypeComm.g_strNames[i];
 				}
 				ListViewItem item = m_lvNavi.AddItem(name, 
-					String.Format(sImagePath, strPath1), subType);
+					String.Format(sImagePath, strImgName), subType);
 				item.Group = newGroup;
 				i++;
 			}

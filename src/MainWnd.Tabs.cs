@@ -32,25 +32,25 @@ namespace DskMain
       // One handler is shared by all four items. The Tag value, 0 to 3 in list order, becomes the
       // second argument of command 32.
       EventHandler handler = new EventHandler(this.btnView_Click);
-      ToolStripButton button1 = new ToolStripButton(Titles.View_Data);
-      button1.Tag = 0;
-      button1.Click += handler;
-      m_btnView.DropDownItems.Add(button1);
+      ToolStripButton btnViewData = new ToolStripButton(Titles.View_Data);
+      btnViewData.Tag = 0;
+      btnViewData.Click += handler;
+      m_btnView.DropDownItems.Add(btnViewData);
 
-      ToolStripButton button2 = new ToolStripButton(Titles.View_Poly);
-      button2.Tag = 1;
-      button2.Click += handler;
-      m_btnView.DropDownItems.Add(button2);
+      ToolStripButton btnViewPoly = new ToolStripButton(Titles.View_Poly);
+      btnViewPoly.Tag = 1;
+      btnViewPoly.Click += handler;
+      m_btnView.DropDownItems.Add(btnViewPoly);
 
-      ToolStripButton button3 = new ToolStripButton(Titles.View_Pie);
-      button3.Tag = 2;
-      button3.Click += handler;
-      m_btnView.DropDownItems.Add(button3);
+      ToolStripButton btnViewPie = new ToolStripButton(Titles.View_Pie);
+      btnViewPie.Tag = 2;
+      btnViewPie.Click += handler;
+      m_btnView.DropDownItems.Add(btnViewPie);
 
-      ToolStripButton button4 = new ToolStripButton(Titles.View_Piller);
-      button4.Tag = 3;
-      button4.Click += handler;
-      m_btnView.DropDownItems.Add(button4);
+      ToolStripButton btnViewPillar = new ToolStripButton(Titles.View_Piller);
+      btnViewPillar.Tag = 3;
+      btnViewPillar.Click += handler;
+      m_btnView.DropDownItems.Add(btnViewPillar);
 
     }
     private TabPage m_tabPageNavi;

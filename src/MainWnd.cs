@@ -35,7 +35,7 @@ namespace DskMain
     private ToolStripButton m_btnPrintSet;
     private ToolStripDropDownButton m_btnView;
     private ToolStripButton m_btnHelp;
-    private ToolStripLabel m_toolStripItem;
+    private ToolStripLabel m_StatusText;
     private ToolStripLabel m_StatusCompany;
     private OnCreateNewMgr m_NewMgr;
     private ShowNewMgrWnd m_ShowMgr;
@@ -85,15 +85,15 @@ namespace DskMain
       m_StatusCompany = new ToolStripLabel();
       m_StatusCompany.Text = Titles.Company + Dsksetting.CompanySetting.GetShopName();
       // A click opens the company settings dialog. On OK the shop name shown here is refreshed.
-      m_StatusCompany.Click += new EventHandler(OnCompany_DoubleClick);
+      m_StatusCompany.Click += new EventHandler(OnCompany_Click);
       m_StatusCompany.ForeColor = Color.Blue;
       m_StatusCompany.AutoSize = false;
       m_StatusCompany.TextAlign = ContentAlignment.MiddleLeft;
       m_StatusCompany.Width = 200;
       this.m_statusBar.Items.Add(m_StatusCompany);
 
-      m_toolStripItem = new ToolStripLabel();
-      m_statusBar.Items.Add(m_toolStripItem);
+      m_StatusText = new ToolStripLabel();
+      m_statusBar.Items.Add(m_StatusText);
 
       // Set before any report is created, because GetHoutai copies this delegate into every
       // report.
@@ -112,7 +112,7 @@ namespace DskMain
       LoadStatus();
     }
 
-    private void OnCompany_DoubleClick(object sender, EventArgs e)
+    private void OnCompany_Click(object sender, EventArgs e)
     {
       Dsksetting.CompanySetting cmp = new Dsksetting.CompanySetting();
       if (cmp.ShowDialog() == DialogResult.OK)
@@ -126,7 +126,7 @@ namespace DskMain
     /// </summary>
     public void OnShowStatusText(String strText, int nParam)
     {
-      m_toolStripItem.Text = strText;
+      m_StatusText.Text = strText;
     }
     /// <summary>
     /// Passed to reports as m_NewMgr so a report can create another report of the given type. It
