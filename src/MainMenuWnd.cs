@@ -106,7 +106,7 @@ namespace DskMain
 			// which opens the function. DoDragDrop does not return until the drop ends.
 			if (hitTest.Item!=null && (Control.ModifierKeys & Keys.Control)==Keys.Control)
 			{
-				DragDropEffects dataEffect = this.DoDragDrop(hitTest.Item, DragDropEffects.Copy);	
+				this.DoDragDrop(hitTest.Item, DragDropEffects.Copy);	
 			}			
 		}
 		
@@ -170,8 +170,7 @@ namespace DskMain
 			Stream stream = null;
 			try
 			{
-				IFormatter formatter;
-				formatter = new BinaryFormatter();
+				IFormatter formatter = new BinaryFormatter();
 				// File layout, as written by SaveStatus: the item count as a string, then for each
 				// item its type name followed by the item itself.
 				stream = new FileStream(GetTmpFilPath(),
@@ -215,8 +214,7 @@ namespace DskMain
 			Stream stream = null;
 			try
 			{
-				IFormatter formatter;
-				formatter = new BinaryFormatter();
+				IFormatter formatter = new BinaryFormatter();
 				// FileMode.Create replaces the previous file, so a successful save holds exactly
 				// the current list.
 				stream = new FileStream(GetTmpFilPath(),
@@ -250,9 +248,7 @@ namespace DskMain
 			string strPath = Module.GetAppPath();
 			// g_strImgPath is used as a format string; {0} receives each item's English name to
 			// pick its image file.
-			string sImagePath = strPath + global::DskMain.MainWnd.g_strImgPath;
-
-			int i = 0;
+			string sImagePath = strPath + MainWnd.g_strImgPath;
 
 			String strImgName = null;
 
@@ -280,7 +276,7 @@ namespace DskMain
 
 			int nCount = (int)WndType2.Houtai_Count;
 			string strPath = Module.GetAppPath();
-			string sImagePath = strPath + global::DskMain.MainWnd.g_strImgPath;
+			string sImagePath = strPath + MainWnd.g_strImgPath;
 
 			int i = 0;
 

@@ -31,10 +31,10 @@ namespace DskMain
         case WndType1.Setting:
           {
             // These two are passed as both control and obj. TabClose casts them to HXMSControl.
-            if ((int)(DSKData.BaseTypeComm.g_nInitData) == con.type2)
+            if (DSKData.BaseTypeComm.g_nInitData == con.type2)
             {
               Dsksetting.MainInitData wnd = new Dsksetting.MainInitData();
-              ShowControlTab(DSKData.BaseTypeComm.g_strNames[(int)DSKData.BaseTypeComm.g_nInitData], con, wnd, img, wnd);
+              ShowControlTab(DSKData.BaseTypeComm.g_strNames[DSKData.BaseTypeComm.g_nInitData], con, wnd, img, wnd);
             }
             else if (con.type2 == (int)DSKData.BaseType.TYPE_PRINTSET)
             {

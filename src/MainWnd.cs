@@ -513,7 +513,7 @@ namespace DskMain
           {
             // The casts must match what ShowSubWnd created for this type2: HXMSControl for init
             // data and print setup, SettingWnd for all others.
-            if (item.type.type2 == (int)DSKData.BaseTypeComm.g_nInitData || item.type.type2 == (int)DSKData.BaseType.TYPE_PRINTSET)
+            if (item.type.type2 == DSKData.BaseTypeComm.g_nInitData || item.type.type2 == (int)DSKData.BaseType.TYPE_PRINTSET)
             {
               HXMS_Control.HXMSControl ctl = (HXMS_Control.HXMSControl)item.obj;
               ctl.SaveStatus();
